@@ -1,4 +1,5 @@
 using System;
+using System.Configuration;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
@@ -15,15 +16,16 @@ namespace AutoFarmTiktok.App.Update
     public class UpdateHelper
     {
         static UpdateHelper instance;
-        static string LinkUpdate = "https://updates.example/releases/main.zip";
-        static string LinkNewestVersion = "https://updates.example/version/newest.txt";
-        static string LinkFileDecription = "https://updates.example/update-decription/";
-        const string LinkExtensionVPN = "https://updates.example/app/ExtensionVPN.rar";
-        public const string LinkFolderDefault = "https://updates.example/app/default.rar";
+        static readonly string UpdateHost = ConfigurationManager.AppSettings["UpdateHost"];
+        static string LinkUpdate = UpdateHost + "/releases/main.zip";
+        static string LinkNewestVersion = UpdateHost + "/version/newest.txt";
+        static string LinkFileDecription = UpdateHost + "/update-decription/";
+        static readonly string LinkExtensionVPN = UpdateHost + "/app/ExtensionVPN.rar";
+        public static readonly string LinkFolderDefault = UpdateHost + "/app/default.rar";
         public const string LinkBrowserOrbita = "https://files.example/folders/browser";
-        public const string LinkPureVPN = "https://updates.example/app/PureVPN.rar";
-        public const string LinkZenMateVPN = "https://updates.example/app/ZenmateVPN.rar";
-        public const string LinkExtensionBlockVideo = "https://updates.example/app/ExtensionBlockVideo.rar";
+        public static readonly string LinkPureVPN = UpdateHost + "/app/PureVPN.rar";
+        public static readonly string LinkZenMateVPN = UpdateHost + "/app/ZenmateVPN.rar";
+        public static readonly string LinkExtensionBlockVideo = UpdateHost + "/app/ExtensionBlockVideo.rar";
         public static UpdateHelper Instance { get => instance ?? (instance = new UpdateHelper()); set => instance = value; }
         string newversion;
         WebClient client;
@@ -80,6 +82,7 @@ namespace AutoFarmTiktok.App.Update
                                 Stream s = webClient.OpenRead(LinkFileDecription + newversion + ".txt");
                                 StreamReader sr = new StreamReader(s);
                                 decription = sr.ReadToEnd();
+                                sr.Close();
                             }
                             catch { }
                             r = FormUpdateDecription.Show(newversion, decription.Replace("\n", "\r\n"));
@@ -107,7 +110,7 @@ namespace AutoFarmTiktok.App.Update
                     mainform.Stop("Dừng để cập nhật phần mềm");
                     Application.Exit();
                     Thread.Sleep(2000);
-                    if (File.Exists("AutoFarmTiktok Updating.exe")) File.Delete("AUtoFarmTiktok Updating.exe");
+                    if (File.Exists("AutoFarmTiktok Updating.exe")) File.Delete("AutoFarmTiktok Updating.exe");
                     File.Move("AutoFarmTiktok.exe", "AutoFarmTiktok Updating.exe");
 
 
@@ -125,7 +128,7 @@ namespace AutoFarmTiktok.App.Update
                             {
                                 try
                                 {
-                                    if (fileInfo.FullName.ToLower() == name) fileInfo.Delete();
+                                    if (fileInfo.Name.ToLower() == name.ToLower()) fileInfo.Delete();
                                 }
                                 catch { }
                             }
@@ -160,6 +163,7 @@ namespace AutoFarmTiktok.App.Update
                 Stream s = client.OpenRead(LinkNewestVersion);
                 StreamReader sr = new StreamReader(s);
                 newversion = sr.ReadToEnd().Replace("\n", "").Replace("\r\n", "");
+                sr.Close();
 
                 Version version1 = new Version(newversion);
 

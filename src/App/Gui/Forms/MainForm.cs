@@ -7,7 +7,7 @@ namespace AutoFarmTiktok.App.Gui.Forms
 {
     public class MainForm : Form
     {
-        Label lblStatus = new Label { Dock = DockStyle.Fill, TextAlign = ContentAlignment.MiddleCenter };
+        Label lblStatus = new Label { Dock = DockStyle.Fill };
 
         public MainForm()
         {

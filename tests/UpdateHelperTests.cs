@@ -1,0 +1,56 @@
+using System.IO;
+using System.Net;
+using System.Text;
+using System.Threading;
+using AutoFarmTiktok.App.Update;
+using Xunit;
+
+namespace AutoFarmTiktok.Tests
+{
+    public class UpdateHelperTests
+    {
+        // the tests' App.config points UpdateHost here
+        const string Host = "http://127.0.0.1:18765/";
+
+        static HttpListener Serve(string path, byte[] body)
+        {
+            HttpListener listener = new HttpListener();
+            listener.Prefixes.Add(Host);
+            listener.Start();
+            new Thread(() =>
+            {
+                try
+                {
+                    while (true)
+                    {
+                        HttpListenerContext context = listener.GetContext();
+                        context.Response.StatusCode = context.Request.Url.AbsolutePath == path ? 200 : 404;
+                        context.Response.OutputStream.Write(body, 0, body.Length);
+                        context.Response.Close();
+                    }
+                }
+                catch { }
+            }) { IsBackground = true }.Start();
+            return listener;
+        }
+
+        static bool IsAvailableUpdate(string newest)
+        {
+            using (Serve("/version/newest.txt", Encoding.UTF8.GetBytes(newest))) return UpdateHelper.Instance.IsAvailableUpdate();
+        }
+
+        [Fact]
+        public void UpdateIsAvailableOnlyWhenTheServerHasANewerVersion()
+        {
+            Assert.True(IsAvailableUpdate("1.0.1.0\n"));
+            Assert.False(IsAvailableUpdate("1.0.0.0\n"));
+        }
+
+        [Fact]
+        public void NoUpdateWhenTheServerAnswersNoVersionOrNothing()
+        {
+            Assert.False(IsAvailableUpdate("<html>Lỗi</html>"));
+            Assert.False(UpdateHelper.Instance.IsAvailableUpdate());
+        }
+    }
+}
