@@ -1,4 +1,5 @@
 using System.IO;
+using System.IO.Compression;
 using System.Net;
 using System.Text;
 using System.Threading;
@@ -51,6 +52,26 @@ namespace AutoFarmTiktok.Tests
         {
             Assert.False(IsAvailableUpdate("<html>Lỗi</html>"));
             Assert.False(UpdateHelper.Instance.IsAvailableUpdate());
+        }
+
+        [Fact]
+        public void DownLoadFolderUnpacksTheArchiveAndDeletesIt()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(dir);
+            MemoryStream zip = new MemoryStream();
+            using (ZipArchive archive = new ZipArchive(zip, ZipArchiveMode.Create, true))
+            using (StreamWriter writer = new StreamWriter(archive.CreateEntry("PureVPN.txt").Open()))
+            {
+                writer.Write("PureVPN");
+            }
+            using (Serve("/app/PureVPN.rar", zip.ToArray()))
+            {
+                UpdateHelper.Instance.DownLoadFolder(Host + "app/PureVPN.rar", Path.Combine(dir, "PureVPN"), Path.Combine(dir, "PureVPN.rar"));
+            }
+            Assert.Equal("PureVPN", File.ReadAllText(Path.Combine(dir, "PureVPN", "PureVPN.txt")));
+            Assert.False(File.Exists(Path.Combine(dir, "PureVPN.rar")));
+            Directory.Delete(dir, true);
         }
     }
 }

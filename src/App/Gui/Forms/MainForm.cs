@@ -1,7 +1,10 @@
 using System;
 using System.Drawing;
+using System.IO;
 using System.Windows.Forms;
+using AutoFarmTiktok.App.Gui.Controllers.CustomController;
 using AutoFarmTiktok.App.Update;
+using FontAwesome.Sharp;
 
 namespace AutoFarmTiktok.App.Gui.Forms
 {
@@ -20,7 +23,27 @@ namespace AutoFarmTiktok.App.Gui.Forms
         protected override void OnLoad(EventArgs e)
         {
             base.OnLoad(e);
+            DownLoadResources();
             UpdateHelper.Instance.CheckUpdate();
+        }
+
+        void DownLoadResources()
+        {
+            string config = Path.Combine(Application.StartupPath, "config");
+            try
+            {
+                Directory.CreateDirectory(config);
+                if (!Directory.Exists(Path.Combine(config, "ExtensionVPN"))) UpdateHelper.Instance.DownLoadExtensionVPN();
+                foreach (string link in new[] { UpdateHelper.LinkFolderDefault, UpdateHelper.LinkPureVPN, UpdateHelper.LinkZenMateVPN, UpdateHelper.LinkExtensionBlockVideo })
+                {
+                    string name = Path.GetFileNameWithoutExtension(link);
+                    if (!Directory.Exists(Path.Combine(config, name))) UpdateHelper.Instance.DownLoadFolder(link, Path.Combine("config", name), name + ".rar");
+                }
+            }
+            catch (Exception e)
+            {
+                MsgBox.Show(e.Message, "Lỗi", IconChar.ExclamationTriangle, Color.Red);
+            }
         }
 
         protected override void OnFormClosed(FormClosedEventArgs e)
