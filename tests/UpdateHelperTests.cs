@@ -26,6 +26,7 @@ namespace AutoFarmTiktok.Tests
                     {
                         HttpListenerContext context = listener.GetContext();
                         context.Response.StatusCode = context.Request.Url.AbsolutePath == path ? 200 : 404;
+                        context.Response.ContentLength64 = body.Length;
                         context.Response.OutputStream.Write(body, 0, body.Length);
                         context.Response.Close();
                     }
@@ -45,6 +46,9 @@ namespace AutoFarmTiktok.Tests
         {
             Assert.True(IsAvailableUpdate("1.0.1.0\n"));
             Assert.False(IsAvailableUpdate("1.0.0.0\n"));
+            // the periodic check closes each answer: it does not use up the connections to the server
+            using (Serve("/version/newest.txt", Encoding.UTF8.GetBytes("1.0.1.0")))
+                for (int i = 0; i < 3; i++) Assert.True(UpdateHelper.Instance.IsAvailableUpdate());
         }
 
         [Fact]

@@ -80,9 +80,8 @@ namespace AutoFarmTiktok.App.Update
                             {
                                 WebClient webClient = new WebClient();
                                 Stream s = webClient.OpenRead(LinkFileDecription + newversion + ".txt");
-                                StreamReader sr = new StreamReader(s);
-                                decription = sr.ReadToEnd();
-                                sr.Close();
+                                using (StreamReader sr = new StreamReader(s))
+                                    decription = sr.ReadToEnd();
                             }
                             catch { }
                             r = FormUpdateDecription.Show(newversion, decription.Replace("\n", "\r\n"));
@@ -161,9 +160,8 @@ namespace AutoFarmTiktok.App.Update
                 Version version2 = Assembly.GetExecutingAssembly().GetName().Version;
 
                 Stream s = client.OpenRead(LinkNewestVersion);
-                StreamReader sr = new StreamReader(s);
-                newversion = sr.ReadToEnd().Replace("\n", "").Replace("\r\n", "");
-                sr.Close();
+                using (StreamReader sr = new StreamReader(s))
+                    newversion = sr.ReadToEnd().Replace("\n", "").Replace("\r\n", "");
 
                 Version version1 = new Version(newversion);
 
