@@ -1,6 +1,7 @@
 using System.IO;
 using System.IO.Compression;
 using System.Net;
+using System.Reflection;
 using System.Text;
 using System.Threading;
 using AutoFarmTiktok.App.Update;
@@ -46,6 +47,9 @@ namespace AutoFarmTiktok.Tests
         {
             Assert.True(IsAvailableUpdate("1.0.1.0\n"));
             Assert.False(IsAvailableUpdate("1.0.0.0\n"));
+            // a newest.txt written on Windows: the version that names the description file keeps no "\r"
+            Assert.True(IsAvailableUpdate("1.0.1.0\r\n"));
+            Assert.Equal("1.0.1.0", typeof(UpdateHelper).GetField("newversion", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(UpdateHelper.Instance));
             // the periodic check closes each answer: it does not use up the connections to the server
             using (Serve("/version/newest.txt", Encoding.UTF8.GetBytes("1.0.1.0")))
                 for (int i = 0; i < 3; i++) Assert.True(UpdateHelper.Instance.IsAvailableUpdate());

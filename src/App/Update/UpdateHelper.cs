@@ -161,7 +161,7 @@ namespace AutoFarmTiktok.App.Update
 
                 Stream s = client.OpenRead(LinkNewestVersion);
                 using (StreamReader sr = new StreamReader(s))
-                    newversion = sr.ReadToEnd().Replace("\n", "").Replace("\r\n", "");
+                    newversion = sr.ReadToEnd().Replace("\r\n", "").Replace("\n", "");
 
                 Version version1 = new Version(newversion);
 
