@@ -157,15 +157,15 @@ namespace AutoFarmTiktok.App.Update
         {
             try
             {
-                Version version2 = Assembly.GetExecutingAssembly().GetName().Version;
+                Version currentVersion = Assembly.GetExecutingAssembly().GetName().Version;
 
                 Stream s = client.OpenRead(LinkNewestVersion);
                 using (StreamReader sr = new StreamReader(s))
                     newversion = sr.ReadToEnd().Replace("\r\n", "").Replace("\n", "");
 
-                Version version1 = new Version(newversion);
+                Version newestVersion = new Version(newversion);
 
-                if (version2 < version1) return true;
+                if (currentVersion < newestVersion) return true;
                 return false;
             }
             catch
