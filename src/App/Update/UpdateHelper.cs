@@ -176,7 +176,6 @@ namespace AutoFarmTiktok.App.Update
 
         public void DownLoadExtensionVPN()
         {
-            string path = Path.Combine(Application.StartupPath, "config", "ExtensionVPN");
             string path_rar = Path.Combine(Application.StartupPath, "config", "ExtensionVPN.rar");
             string path_unzip = Path.Combine(Application.StartupPath, "config", "ExtensionVPN");
 
